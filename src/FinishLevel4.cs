@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Counts laps for track 4. The third trigger exit saves the time that decides whether track 5
+/// unlocks.
+/// </summary>
+public class FinishLevel4 : MonoBehaviour {
+
+	public GameObject finishBlock;
+	public GameObject finish;
+	public Canvas RCCMenu;
+	public Canvas PauseMenu;
+	public Canvas FinishMenu;
+
+	public int laps;
+	public Text lap;
+
+	// Use this for initialization
+	void Start () {
+
+		lap = lap.GetComponent<Text> ();
+
+		FinishMenu = FinishMenu.GetComponent<Canvas> ();
+		RCCMenu = RCCMenu.GetComponent<Canvas> ();
+		PauseMenu = PauseMenu.GetComponent<Canvas> ();
+		FinishMenu.enabled = false;
+		laps = 1;
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		lap.text = "" + laps;
+	}
+
+	void OnTriggerExit(Collider finish)
+	{
+		// After the results appear, further exits push the count past 3, so the time is saved only
+		// once.
+		laps++;
+		if (laps == 2) {
+			finishBlock.SetActive (false);
+		}
+		if (laps == 3) {
+			FinishMenu.enabled = true;
+			RCCMenu.enabled = false;
+			PauseMenu.enabled = false;
+			PlayerPrefs.SetFloat("Level4",MyTimer.timer);
+			finishBlock.SetActive (false);
+		}
+	}
+}

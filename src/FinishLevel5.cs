@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Counts laps for track 5. The third trigger exit saves the time that decides whether track 6
+/// unlocks.
+/// </summary>
+public class FinishLevel5 : MonoBehaviour {
+
+	public GameObject finishBlock;
+	public GameObject finish;
+	public Canvas RCCMenu;
+	public Canvas PauseMenu;
+	public Canvas FinishMenu;
+
+	public int laps;
+	public Text lap;
+
+	// Use this for initialization
+	void Start () {
+
+		lap = lap.GetComponent<Text> ();
+
+		FinishMenu = FinishMenu.GetComponent<Canvas> ();
+		RCCMenu = RCCMenu.GetComponent<Canvas> ();
+		PauseMenu = PauseMenu.GetComponent<Canvas> ();
+		FinishMenu.enabled = false;
+		laps = 1;
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		lap.text = "" + laps;
+	}
+
+	void OnTriggerExit(Collider finish)
+	{
+		// The count rises on every exit. Only the values 2 and 3 do anything, so later crossings
+		// are ignored.
+		laps++;
+		if (laps == 2) {
+			finishBlock.SetActive (false);
+		}
+		if (laps == 3) {
+			FinishMenu.enabled = true;
+			RCCMenu.enabled = false;
+			PauseMenu.enabled = false;
+			PlayerPrefs.SetFloat("Level5",MyTimer.timer);
+			finishBlock.SetActive (false);
+		}
+	}
+}

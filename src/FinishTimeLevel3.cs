@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the saved Level3 time, falling back to MyTimer.timer if none is stored.
+/// </summary>
+public class FinishTimeLevel3 : MonoBehaviour {
+
+	public Text youTimer;
+
+	// Use this for initialization
+	void Start () {
+		youTimer = youTimer.GetComponent<Text> ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		youTimer.text = "" + PlayerPrefs.GetFloat ("Level3",MyTimer.timer);
+	}
+}
