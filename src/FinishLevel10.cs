@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts crossings of the finish trigger for track 10 and saves the time once the race is
-/// complete.
+/// Counts crossings of the finish trigger for track 10 and saves a first or faster time once the
+/// race is complete.
 /// </summary>
 public class FinishLevel10 : MonoBehaviour {
 
@@ -37,7 +37,7 @@ public class FinishLevel10 : MonoBehaviour {
 
 	/// <summary>
 	/// Each exit from the trigger counts once. The second exit removes the block and the third one
-	/// saves the time and shows the results.
+	/// saves a first or faster time and shows the results.
 	/// </summary>
 	void OnTriggerExit(Collider finish)
 	{
@@ -49,7 +49,9 @@ public class FinishLevel10 : MonoBehaviour {
 			FinishMenu.enabled = true;
 			RCCMenu.enabled = false;
 			PauseMenu.enabled = false;
-			PlayerPrefs.SetFloat("Level10",MyTimer.timer);
+			if (PlayerPrefs.GetFloat("Level10",0) == 0 || MyTimer.timer < PlayerPrefs.GetFloat("Level10",0)) {
+				PlayerPrefs.SetFloat("Level10",MyTimer.timer);
+			}
 			finishBlock.SetActive (false);
 		}
 	}

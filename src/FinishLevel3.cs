@@ -31,9 +31,11 @@ public class FinishLevel3 : MonoBehaviour {
 		FinishMenu.enabled = true;
 		RCCMenu.enabled = false;
 		PauseMenu.enabled = false;
-		// This overwrites any earlier time, even a faster one, and so changes whether track 4
-		// unlocks.
-		PlayerPrefs.SetFloat ("Level3", MyTimer.timer);
+		// Only a first or faster time is saved, so a slower run or a later exit keeps the best
+		// time that decides whether track 4 unlocks.
+		if (PlayerPrefs.GetFloat ("Level3", 0) == 0 || MyTimer.timer < PlayerPrefs.GetFloat ("Level3", 0)) {
+			PlayerPrefs.SetFloat ("Level3", MyTimer.timer);
+		}
 		finishBlock.SetActive(false);
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts laps for track 4. The third trigger exit saves the time that decides whether track 5
-/// unlocks.
+/// Counts laps for track 4. The third trigger exit saves a first or faster time, the best one
+/// deciding whether track 5 unlocks.
 /// </summary>
 public class FinishLevel4 : MonoBehaviour {
 
@@ -46,7 +46,9 @@ public class FinishLevel4 : MonoBehaviour {
 			FinishMenu.enabled = true;
 			RCCMenu.enabled = false;
 			PauseMenu.enabled = false;
-			PlayerPrefs.SetFloat("Level4",MyTimer.timer);
+			if (PlayerPrefs.GetFloat("Level4",0) == 0 || MyTimer.timer < PlayerPrefs.GetFloat("Level4",0)) {
+				PlayerPrefs.SetFloat("Level4",MyTimer.timer);
+			}
 			finishBlock.SetActive (false);
 		}
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts laps for track 5. The third trigger exit saves the time that decides whether track 6
-/// unlocks.
+/// Counts laps for track 5. The third trigger exit saves a first or faster time, the best one
+/// deciding whether track 6 unlocks.
 /// </summary>
 public class FinishLevel5 : MonoBehaviour {
 
@@ -46,7 +46,9 @@ public class FinishLevel5 : MonoBehaviour {
 			FinishMenu.enabled = true;
 			RCCMenu.enabled = false;
 			PauseMenu.enabled = false;
-			PlayerPrefs.SetFloat("Level5",MyTimer.timer);
+			if (PlayerPrefs.GetFloat("Level5",0) == 0 || MyTimer.timer < PlayerPrefs.GetFloat("Level5",0)) {
+				PlayerPrefs.SetFloat("Level5",MyTimer.timer);
+			}
 			finishBlock.SetActive (false);
 		}
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts laps for track 6. The third trigger exit saves the time that decides whether track 7
-/// unlocks.
+/// Counts laps for track 6. The third trigger exit saves a first or faster time, the best one
+/// deciding whether track 7 unlocks.
 /// </summary>
 public class FinishLevel6 : MonoBehaviour {
 
@@ -36,8 +36,8 @@ public class FinishLevel6 : MonoBehaviour {
 
 	void OnTriggerExit(Collider finish)
 	{
-		// The second crossing hides finishBlock and the third saves the time and swaps the race
-		// menus for the results.
+		// The second crossing hides finishBlock and the third saves a first or faster time and
+		// swaps the race menus for the results.
 		laps++;
 		if (laps == 2) {
 			finishBlock.SetActive (false);
@@ -46,7 +46,9 @@ public class FinishLevel6 : MonoBehaviour {
 			FinishMenu.enabled = true;
 			RCCMenu.enabled = false;
 			PauseMenu.enabled = false;
-			PlayerPrefs.SetFloat("Level6",MyTimer.timer);
+			if (PlayerPrefs.GetFloat("Level6",0) == 0 || MyTimer.timer < PlayerPrefs.GetFloat("Level6",0)) {
+				PlayerPrefs.SetFloat("Level6",MyTimer.timer);
+			}
 			finishBlock.SetActive (false);
 		}
 	}

@@ -180,6 +180,12 @@ public class GameTests {
 		Assert.False (Field<GameObject> ("finishBlock").activeSelf);
 		Assert.Equal (MyTimer.timer, PlayerPrefs.GetFloat ("Level3", 0));
 		Assert.InRange (MyTimer.timer, 2.99f, 3.01f);
+
+		// A later, slower exit keeps the faster time.
+		var saved = MyTimer.timer;
+		game.Command ("wait 1");
+		game.Command ("cross");
+		Assert.Equal (saved, PlayerPrefs.GetFloat ("Level3", 0));
 	}
 
 	[Theory]
@@ -212,6 +218,13 @@ public class GameTests {
 		Assert.Equal (saved, PlayerPrefs.GetFloat (key, 0));
 		Assert.True (On ("FinishMenu"));
 		Assert.False (On ("RCCMenu") || On ("PauseMenu"));
+
+		// A slower race later keeps the faster time.
+		game.Load (scene);
+		game.Command ("wait 5");
+		game.Command ("cross");
+		game.Command ("cross");
+		Assert.Equal (saved, PlayerPrefs.GetFloat (key, 0));
 	}
 
 	[Theory]
