@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, each run on scenes that example/ builds, from no saved times.
+/// What the game does, each part run on scenes that example/ builds, from no saved times.
 /// </summary>
 public class GameTests {
 	readonly Game game = new Game ();
